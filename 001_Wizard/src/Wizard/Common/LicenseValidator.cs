@@ -77,7 +77,7 @@ namespace VELDATIX.Wizard.Common
             {
                 if (!IsLicenced)
                 {
-                    string key = LicenseValidator.LicenceKey ?? LicenseVerifier.ReadRegistryValue(StringLookup.GetString(3892));
+                    string key = LicenseValidator.LicenceKey ?? (string)LicenseVerifier.ReadRegistryValue(StringLookup.GetString(3892));
                     IsLicenced = LicenseVerifier.IsLicenseValid(key);
                     if (IsLicenced == false)
                     {

@@ -1,0 +1,11 @@
+namespace VELDATIX.Shared.Transitions
+{
+    /// <summary>
+    /// Direction in which a transition runs
+    /// </summary>
+    public enum TransitionDirection
+    {
+        Forward,
+        Backward
+    }
+}
