@@ -82,15 +82,17 @@ namespace VELDATIX.Wizard.Tests
         {
             VELDATIXLicenseProvider provider = new VELDATIXLicenseProvider();
             DesigntimeLicenseContext context = new DesigntimeLicenseContext();
+            Action assertExpired = () =>
+                Assert.Equal(ExpiredMessage, Assert.Throws<Exception>(() => provider.GetLicense(context, null, null, true)).Message);
 
             SetDates(null, -1);
-            Assert.Equal(ExpiredMessage, Assert.Throws<Exception>(() => provider.GetLicense(context, null, null, true)).Message);
+            assertExpired();
 
             SetDates(-22, -1);
-            Assert.Equal(ExpiredMessage, Assert.Throws<Exception>(() => provider.GetLicense(context, null, null, true)).Message);
+            assertExpired();
 
             SetDates(-2, 1);
-            Assert.Equal(ExpiredMessage, Assert.Throws<Exception>(() => provider.GetLicense(context, null, null, true)).Message);
+            assertExpired();
 
             SetDates(-2, -1);
             Assert.IsType<VELDATIXLicence>(provider.GetLicense(context, null, null, true));
