@@ -1,7 +1,7 @@
 using Microsoft.Windows.Design;
 using Microsoft.Windows.Design.Metadata;
 
-namespace Metadata2
+namespace Metadata
 {
     /// <summary>
     /// Registers design-time metadata for the wizard controls.
