@@ -143,7 +143,7 @@ namespace VELDATIX.Wizard
         private void GoBack() { SelectedPageIndex--; }
         #endregion
         #region Event throwers
-        private void RaiseCancel() { if (Cancel != null) Cancel(this, null); ;}
+        private void RaiseCancel() { if (Cancel != null) Cancel(this, null); }
         private void RaiseHelp() { if (Help != null) Help(this, null); }
         private void RaiseFinish() { if (Finish != null) Finish(this, null); }
         #endregion

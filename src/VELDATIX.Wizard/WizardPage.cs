@@ -79,7 +79,7 @@ namespace VELDATIX.Wizard
         {
             LicenseManager.Validate(GetType());
             ResourceDictionary imageSource = new ResourceDictionary {Source = new Uri(WizardImageUri)};
-            HeaderLogo = (ContentControl) imageSource[WizardImageTemplate];
+            HeaderLogo = imageSource[WizardImageTemplate];
         }
 
         #endregion

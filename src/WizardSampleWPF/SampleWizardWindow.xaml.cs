@@ -42,9 +42,9 @@ namespace WizardSampleWPFForm {
         }
 
         private void Button_Click(object sender, RoutedEventArgs e) {
-            var openFileDialog = new System.Windows.Forms.FolderBrowserDialog();
-            if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
-                tb_Path.Text = openFileDialog.SelectedPath;
+            var folderBrowserDialog = new System.Windows.Forms.FolderBrowserDialog();
+            if (folderBrowserDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                tb_Path.Text = folderBrowserDialog.SelectedPath;
         }
     }
 }
